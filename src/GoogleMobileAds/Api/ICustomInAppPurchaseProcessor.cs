@@ -1,0 +1,8 @@
+namespace GoogleMobileAds.Api {
+    /// <summary>
+    /// Receives each purchase and records its outcome on that purchase.
+    /// </summary>
+    public interface ICustomInAppPurchaseProcessor {
+        void ProcessInAppPurchase(ICustomInAppPurchase purchase);
+    }
+}
