@@ -143,13 +143,13 @@ public class GameController : MonoBehaviour
         }
         else if(gameState == GameState.GAME)
         {
-            // Score is player x / 3 truncated, e.g. x = 10.5 gives 3. If that value is 0, or below
-            // the current SCORE, SCORE is set to 0.
+            // Score is player x / 3 truncated, e.g. x = 10.5 gives 3. It keeps its highest value of
+            // the race, and is set to 0 only while that value is 0 or below.
             if ((int)(Player.transform.position.x / 3 )> 0 && SCORE <= (int)(Player.transform.position.x / 3))
             {
                 SCORE = (int)(Player.transform.position.x / 3);
             }
-            else
+            else if ((int)(Player.transform.position.x / 3) <= 0)
             {
                 SCORE = 0;
             }
