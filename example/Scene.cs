@@ -168,7 +168,7 @@ public class Scene
         string[] words = command.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         float arg = words.Length > 1 ? float.Parse(words[1], CultureInfo.InvariantCulture) : 1;
         int frames = 1;
-        Collider2D road = Nearest("Road").GetComponent<Collider2D>();
+        Collider2D Road() => Nearest("Road").GetComponent<Collider2D>();
         switch (words[0])
         {
             case "play": GC.SetGame(); break;
@@ -192,12 +192,12 @@ public class Scene
             case "land":
             case "takeoff":
                 string message = words[0] == "land" ? "OnCollisionEnter2D" : "OnCollisionExit2D";
-                foreach (GameObject wheel in Wheels) wheel.SendMessage(message, new Collision2D(road, wheel.GetComponent<Collider2D>()));
+                foreach (GameObject wheel in Wheels) wheel.SendMessage(message, new Collision2D(Road(), wheel.GetComponent<Collider2D>()));
                 break;
             case "move": Player.transform.position = new Vector3(arg, Player.transform.position.y, 0); break;
             case "gem": Player.SendMessage("OnTriggerEnter2D", Nearest("Gem").GetComponent<Collider2D>()); break;
             case "enemy": Wheels[0].SendMessage("OnCollisionEnter2D", new Collision2D(Nearest("Enemy").GetComponent<Collider2D>(), Wheels[0].GetComponent<Collider2D>())); break;
-            case "roof": Player.SendMessage("OnCollisionEnter2D", new Collision2D(road, Body)); break;
+            case "roof": Player.SendMessage("OnCollisionEnter2D", new Collision2D(Road(), Body)); break;
             case "tutostop": Player.SendMessage("OnTriggerEnter2D", GameObject.FindGameObjectWithTag("TutoStop").GetComponent<Collider2D>()); break;
             case "boost": Nearest("PowerUp").SendMessage("OnTriggerStay2D", Body); break;
             default: Console.WriteLine("unknown command: " + command); return;
