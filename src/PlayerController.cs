@@ -220,15 +220,15 @@ public class PlayerController : MonoBehaviour
             
             int lastFlip = flipsMadeThisRace;
 
-            // With y zeroed and the bike turning about z, dir stays on the x axis. Each frame adds
-            // 0, or 180 when the forward x sign flips, so one full turn in either direction adds
-            // 360.
+            // With z zeroed and the bike turning about z, dir stays in the xy plane. Each frame adds
+            // the signed angle turned since the last one, so only a full turn adds 360, and rocking
+            // back takes off what tilting added.
             Vector3 dir = transform.TransformDirection(Vector3.right);
-            dir.y = 0; 
+            dir.z = 0; 
 
 
             float thisFrameRotation = Vector3.Angle(lastPoint, dir);
-            if ((Vector3.Cross(lastPoint, dir)).y < 0)
+            if ((Vector3.Cross(lastPoint, dir)).z < 0)
             {
                 thisFrameRotation *= -1;
             }
@@ -354,6 +354,7 @@ public class PlayerController : MonoBehaviour
         gemsCollectedThisRace = 0;
         flipsMadeThisRace = 0;
         totalRotation = 0;
+        lastPoint = Vector3.zero;
         PSM.PlayDieParticleSystems();
         // DEAD stops score updates and GAME input. With time scale 1.3, the 2.5 s Invoke takes
         // about 1.9 s of real time.

@@ -87,7 +87,8 @@ public class ThemesShopManager : MonoBehaviour {
             // Integer Range excludes the upper bound, giving 1 to Length-1; with five themes, 1 to
             // 4.
             int rand = Random.Range(1, Themes.Length);
-            bool agreed = false;
+            // Starts agreed when no theme from 1 up is still locked, so nothing is bought.
+            bool agreed = System.Array.FindIndex(Themes, 1, theme => theme.transform.GetChild(1).gameObject.activeSelf) < 0;
             // Re-rolls until it lands on a theme whose lock child is still active.
             while ( !agreed ){
                 if ( Themes[rand].transform.GetChild(1) != null && Themes[rand].transform.GetChild(1).gameObject.activeSelf ){

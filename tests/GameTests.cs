@@ -104,6 +104,10 @@ public class GameTests : IDisposable
         Assert.Equal(1, GameController.GEMS);
 
         scene.Do("takeoff");
+        scene.Do("hold 22");
+        scene.Player.transform.localEulerAngles = Vector3.zero;
+        scene.Do("wait 1");
+        Assert.Equal("0", scene.PC.T_FlipText.text);
         scene.Do("hold 48");
         Assert.Equal("1", scene.PC.T_FlipText.text);
         Assert.True(scene.SNM.Flip.isPlaying);
@@ -119,7 +123,7 @@ public class GameTests : IDisposable
         scene.Do("move 30");
         scene.Do("gem");
         scene.Do("takeoff");
-        scene.Do("hold 48");
+        scene.Do("hold 57");
         scene.Do("land");
         scene.Facts.T_FunnyFact.text = "";
         scene.RCS.Background.color = new Color(0, 0, 0, 1);
@@ -139,6 +143,12 @@ public class GameTests : IDisposable
         Assert.Contains(scene.Facts.T_FunnyFact.text, scene.Facts.FunnyFacts);
         Assert.NotEqual(new Color(0, 0, 0, 1), scene.RCS.Background.color);
         Assert.Equal("hidden", Banner(scene));
+
+        scene.Do("play");
+        scene.Do("hold 2");
+        scene.Do("takeoff");
+        scene.Do("hold 49");
+        Assert.Equal("1", scene.PC.T_FlipText.text);
     }
 
     [Fact]
@@ -175,6 +185,12 @@ public class GameTests : IDisposable
         Assert.False(scene.Shop.transform.GetChild(bought).GetChild(1).gameObject.activeSelf);
         scene.Do("theme 2");
         Assert.Equal(scene.Shop.transform.GetChild(2).GetChild(0).GetComponent<Image>().color, RoadColor(scene.Nearest("Road")));
+
+        GameController.GEMS = 400;
+        scene.Do("shop");
+        for (int i = 0; i < 4; i++) scene.Do("buy");
+        Assert.Equal(100, Prefs(scene).LoadGems());
+        Assert.All(Enumerable.Range(1, 4), i => Assert.False(scene.Shop.transform.GetChild(i).GetChild(1).gameObject.activeSelf));
     }
 
     [Fact]
