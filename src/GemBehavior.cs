@@ -10,11 +10,11 @@ public class GemBehavior : MonoBehaviour
     SpriteRenderer thisSpriteRenderer;
     bool collided;
 
-    SoundsManager SM;
+    SoundsManager SNM;
     
     void Start()
     {
-        SM = GameObject.FindGameObjectWithTag("SoundsManager").GetComponent<SoundsManager>();
+        SNM = GameObject.FindGameObjectWithTag("SoundsManager").GetComponent<SoundsManager>();
         thisParticleSystem = GetComponentInChildren<ParticleSystem>();
         thisSpriteRenderer = GetComponent<SpriteRenderer>();
     }
@@ -30,7 +30,7 @@ public class GemBehavior : MonoBehaviour
         if (!collided)
         {
             collided = true;
-            SM.PlayGemSound();
+            SNM.PlayGemSound();
             thisSpriteRenderer.enabled = false;
             thisParticleSystem.Play();
             GameController.GEMS++;
